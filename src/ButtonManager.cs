@@ -1,7 +1,7 @@
 using UnityEngine;
 using Services.API;
 using UnityEngine.UI;
-using Notification;
+using static Notification;
 using Facebook.Unity;
 
 public class ButtonManager : MonoBehaviour

@@ -66,7 +66,7 @@ public class GameOverManager : MonoBehaviour {
 	}
 
 	//Code for Color Transition
-    IEnumerator CameraLerp(Color start, Color end, int shakeAmount, float speed, Action callback = null) {
+    IEnumerator CameraLerp(Color start, Color end, int shakeAmount, float speed, System.Action callback = null) {
 		for (int x = 0; x < shakeAmount; x++) {
 			for (float i = 0f; i < 1f; i += Time.deltaTime * speed) {
 				mainCamera.backgroundColor = Color.Lerp(start, end, i);

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.SocialPlatforms;
 using GooglePlayGames;
-using Notification;
+using static Notification;
 using System.Collections.Generic;
 using System;
 

@@ -1,0 +1,9 @@
+public enum AudioType
+{
+	GameOver,
+	bonusSound,
+	buttonSound,
+	BallSound,
+	starSound,
+	highScoreSound
+}

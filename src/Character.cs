@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Character
+{
+	public Sprite Sprite;
+}

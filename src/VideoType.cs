@@ -1,0 +1,5 @@
+public enum VideoType
+{
+	REVIVAL_OFFER,
+	INCENTIVE_BONUS
+}
