@@ -9,7 +9,8 @@ public class GoogleAnalyticsV3 : MonoBehaviour
 
 	void Awake ()
 	{
-		instance = this;
+		if (instance == null)
+			instance = this;
 	}
 
 	public void LogScreen (string title) => Console.WriteLine ("analytics " + title);
