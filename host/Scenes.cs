@@ -243,11 +243,11 @@ public static class Scenes
 	{
 		ButtonManager buttons = Common ();
 		StatsManager stats = Add<StatsManager> ("StatsManager");
-		stats.UIBestScore = Label ("BestScore", stats.gameObject);
-		stats.UIGamePlayed = Label ("GamePlayed", stats.gameObject);
-		stats.UITotalScore = Label ("TotalScore", stats.gameObject);
-		stats.UIAverageScore = Label ("AverageScore", stats.gameObject);
-		stats.UITimeSpent = Label ("TimeSpent", stats.gameObject);
+		stats.UIBestScore = Label ("BestScore");
+		stats.UIGamePlayed = Label ("GamePlayed");
+		stats.UITotalScore = Label ("TotalScore");
+		stats.UIAverageScore = Label ("AverageScore");
+		stats.UITimeSpent = Label ("TimeSpent");
 		Labels ("stats", "best", "game_played", "total_score", "avg", "time_spent");
 		Buttons (buttons, "Back", "ShareStats");
 	}

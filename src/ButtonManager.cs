@@ -176,6 +176,8 @@ public class ButtonManager : MonoBehaviour
     {
         PlayerPurchaseManager.SelectPlayer (GlobalData.lastUnlockedPlayerInfo);
         Navigation.Instance.LoadLevel (Navigation.LEVEL.GamePlay);
+        ScoreManager.score = 0;
+        ScoreManager.star = 0;
     }
 
     public void RemoveAds ()

@@ -27,6 +27,7 @@ public class IStoreEvents : MonoBehaviour
 		StoreEvents.OnItemPurchased += OnItemPurchased;
         StoreEvents.OnMarketPurchaseCancelled +=OnMarketPurchaseCancelled;
         StoreEvents.OnUnexpectedStoreError += OnUnexpectedStoreError;   
+        InitializeRestoreTransactionEvents();
                                              
         // Keeps a second instance from initializing the store again.
         if (!SoomlaStore.Initialized)

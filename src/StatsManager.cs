@@ -14,8 +14,12 @@ public class StatsManager : MonoBehaviour
             
 			Instance = this;
 			DontDestroyOnLoad(gameObject);
-		} else if (Instance != null)
+		} else if (Instance != null) {
+			// The kept instance has no labels, so this scene's copy shows the figures before it goes.
+			if (UIBestScore != null)
+				ShowStats();
 			Destroy(gameObject);
+		}
     }
     
     void Start ()

@@ -112,8 +112,8 @@ namespace UnityEngine
 			MemoryStream raw = new MemoryStream ();
 			using (ZLibStream z = new ZLibStream (raw, CompressionLevel.Fastest, true))
 				z.Write (new byte[(width * 3 + 1) * height]);
-			MemoryStream file = new MemoryStream (new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
-			file.Position = 8;
+			MemoryStream file = new MemoryStream ();
+			file.Write (new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
 			Chunk (file, "IHDR", new byte[] { (byte)(width >> 24), (byte)(width >> 16), (byte)(width >> 8), (byte)width,
 				(byte)(height >> 24), (byte)(height >> 16), (byte)(height >> 8), (byte)height, 8, 2, 0, 0, 0 });
 			Chunk (file, "IDAT", raw.ToArray ());
