@@ -1,5 +1,6 @@
 // Stand-in for the engine's value types and maths helpers: vectors, colours, random numbers, time.
 using System;
+using System.Globalization;
 
 namespace UnityEngine
 {
@@ -9,7 +10,7 @@ namespace UnityEngine
 		public Vector2 (float x, float y) { this.x = x; this.y = y; }
 		public static Vector2 zero => new Vector2 (0, 0);
 		public static implicit operator Vector3 (Vector2 v) => new Vector3 (v.x, v.y);
-		public override string ToString () => $"({x:0.0}, {y:0.0})";
+		public override string ToString () => string.Format (CultureInfo.InvariantCulture, "({0:0.0}, {1:0.0})", x, y);
 	}
 
 	public struct Vector3
@@ -23,7 +24,7 @@ namespace UnityEngine
 		public static Vector3 operator * (Vector3 a, float d) => new Vector3 (a.x * d, a.y * d, a.z * d);
 		public static implicit operator Vector2 (Vector3 v) => new Vector2 (v.x, v.y);
 		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01 (t);
-		public override string ToString () => $"({x:0.0}, {y:0.0}, {z:0.0})";
+		public override string ToString () => string.Format (CultureInfo.InvariantCulture, "({0:0.0}, {1:0.0}, {2:0.0})", x, y, z);
 	}
 
 	public struct Quaternion
