@@ -12,7 +12,7 @@ using Xunit;
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 /// <summary>
-/// One start of the program as the host starts it, in a load context of its own so that no
+/// One start of the program as the host starts it (on the first command), in a load context of its own so that no
 /// static state of the engine, the game or the stand-ins carries over from another test.
 /// </summary>
 sealed class GameRun
@@ -29,6 +29,7 @@ sealed class GameRun
 	readonly Func<string, bool> run;
 	public readonly string Data;
 	public bool Running = true;
+	bool started;
 
 	public GameRun (string data = null, string server = null, params (string key, string value)[] prefs)
 	{
@@ -40,29 +41,45 @@ sealed class GameRun
 		Environment.SetEnvironmentVariable ("WWW_REDIRECT", "https://www.gamestudio.example/=" + (server ?? Server));
 		Console.SetOut (output);
 		Type program = context.LoadFromAssemblyPath (Path.Combine (AppContext.BaseDirectory, "Host.dll")).GetType ("Program");
-		program.GetMethod ("Start").Invoke (null, null);
+		start = program.GetMethod ("Start").CreateDelegate<System.Action> ();
 		run = program.GetMethod ("Run").CreateDelegate<Func<string, bool>> ();
 	}
+
+	readonly System.Action start;
 
 	/// <summary>Runs the commands and returns what they printed.</summary>
 	public string Do (params string[] commands)
 	{
-		int start = output.GetStringBuilder ().Length;
+		int from = output.GetStringBuilder ().Length;
+		if (!started) {
+			started = true;
+			start ();
+		}
 		foreach (string command in commands)
 			Running = run (command);
-		return output.ToString ().Substring (start);
+		return output.ToString ().Substring (from);
 	}
 
 	/// <summary>Sets a stand-in's switch that only a test may set.</summary>
 	public void Set (string type, string field, object value)
 	{
-		FieldInfo f = context.Assemblies.Select (a => a.GetType (type)).First (t => t != null).GetField (field);
+		FieldInfo f = context.LoadFromAssemblyName (new AssemblyName ("Stubs")).GetType (type).GetField (field);
 		f.SetValue (null, f.FieldType.IsEnum ? Enum.Parse (f.FieldType, (string)value) : value);
 	}
 
 	/// <summary>A saved preference, as the stand-in keeps it ("" when absent).</summary>
 	public string Pref (string key) => JsonSerializer.Deserialize<Dictionary<string, string>> (File.ReadAllText (Path.Combine (Data, "PlayerPrefs.json")))
 		.TryGetValue (key, out string v) ? v.Substring (2) : "";
+
+	/// <summary>Where an object is drawn now, along x.</summary>
+	public float X (string name)
+	{
+		object g = ((IEnumerable<object>)context.LoadFromAssemblyName (new AssemblyName ("Stubs")).GetType ("UnityEngine.Engine").GetProperty ("Objects").GetValue (null))
+			.First (o => (string)o.GetType ().GetProperty ("name").GetValue (o) == name);
+		object transform = g.GetType ().GetField ("transform").GetValue (g);
+		object position = transform.GetType ().GetProperty ("position").GetValue (transform);
+		return (float)position.GetType ().GetField ("x").GetValue (position);
+	}
 
 	public int Stars => int.Parse ("0" + Pref ("soomla.balance.vc"));
 
