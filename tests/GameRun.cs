@@ -33,7 +33,7 @@ sealed class GameRun
 
 	public GameRun (string data = null, string server = null, params (string key, string value)[] prefs)
 	{
-		Data = data ?? Directory.CreateTempSubdirectory ().FullName;
+		Data = Directory.CreateDirectory (data ?? Directory.CreateTempSubdirectory ().FullName).FullName;
 		if (prefs.Length > 0)
 			File.WriteAllText (Path.Combine (Data, "PlayerPrefs.json"), JsonSerializer.Serialize (prefs.ToDictionary (p => p.key, p => p.value)));
 		Environment.SetEnvironmentVariable ("PERSISTENT_DATA_PATH", Data);
@@ -82,6 +82,13 @@ sealed class GameRun
 	}
 
 	public int Stars => int.Parse ("0" + Pref ("soomla.balance.vc"));
+
+	/// <summary>A time as the game saves it, the given hours ago.</summary>
+	public static string SavedTime (double hoursAgo)
+	{
+		DateTime t = DateTime.Now.AddHours (-hoursAgo);
+		return t.Year + "_" + t.Month + "_" + t.Day + "_" + t.Hour + "_" + t.Minute + "_" + t.Second;
+	}
 
 	/// <summary>The last text that `show` printed for a label.</summary>
 	public static string Label (string shown, string name) =>

@@ -24,14 +24,8 @@ public class JobTests
 		Assert.Equal (score.ToString (), game.Pref ("totalScore"));
 	}
 
-	static (string, string) Pref (string key, string value) => (key, value);
-	static readonly (string, string) NotFirstLaunch = Pref ("firstTimePlay", "i:0");
-
-	static string Time (double hoursAgo)
-	{
-		DateTime t = DateTime.Now.AddHours (-hoursAgo);
-		return "s:" + t.Year + "_" + t.Month + "_" + t.Day + "_" + t.Hour + "_" + t.Minute + "_" + t.Second;
-	}
+	internal static (string, string) Pref (string key, string value) => (key, value);
+	internal static readonly (string, string) NotFirstLaunch = Pref ("firstTimePlay", "i:0");
 
 	/// <summary>Plays a round with some hits, then lets a ball fall: the revival pop-up opens.</summary>
 	static string RoundWithHits (GameRun game)
@@ -72,7 +66,7 @@ public class JobTests
 	[Fact]
 	public void TheBonusIconsGiveTwentyFiveStars ()
 	{
-		GameRun daily = new GameRun (prefs: new[] { NotFirstLaunch, Pref ("DAILY_OFFER_TIME", Time (7)) });
+		GameRun daily = new GameRun (prefs: new[] { NotFirstLaunch, Pref ("DAILY_OFFER_TIME", "s:" + GameRun.SavedTime (7)) });
 		Assert.Contains ("[FreeOffer]", daily.Do ("show"));
 		string claimed = daily.Do ("click FreeOffer", "show");
 		Assert.Contains ("sound bonusSound", claimed);
