@@ -98,10 +98,10 @@ namespace Soomla.Store
 	{
 		static string Key (string itemId) => "soomla.balance." + itemId;
 
-		static VirtualItem Find (string itemId) => (VirtualItem)assets ().GetCurrencies ().FirstOrDefault (c => c.ID == itemId)
-			?? assets ().GetGoods ().FirstOrDefault (g => g.ID == itemId) ?? throw new ArgumentException ("Unknown item " + itemId);
+		static VirtualItem Find (string itemId) => (VirtualItem)Assets ().GetCurrencies ().FirstOrDefault (c => c.ID == itemId)
+			?? Assets ().GetGoods ().FirstOrDefault (g => g.ID == itemId) ?? throw new ArgumentException ("Unknown item " + itemId);
 
-		static IStoreAssets assets () => SoomlaStore.assets ?? throw new InvalidOperationException ("The store is not initialized");
+		static IStoreAssets Assets () => SoomlaStore.assets ?? throw new InvalidOperationException ("The store is not initialized");
 
 		public static int GetItemBalance (string itemId) => PlayerPrefs.GetInt (Key (itemId));
 
