@@ -42,10 +42,18 @@ public static class Scenes
 		return g;
 	}
 
-	static void Buttons (ButtonManager manager, params string[] names)
+	static readonly string[] loadsScene = { "Play", "Purchase", "Stats", "Language", "MoreGames", "Tutorial", "Back" };
+	static Notification popUp;
+
+	static void Buttons (ButtonManager manager, params string[] names) => Buttons (manager, null, names);
+
+	static void Buttons (ButtonManager manager, GameObject parent, params string[] names)
 	{
-		foreach (string name in names)
-			Button (name, (System.Action)Delegate.CreateDelegate (typeof (System.Action), manager, name));
+		foreach (string name in names) {
+			Button button = Button (name, (System.Action)Delegate.CreateDelegate (typeof (System.Action), manager, name), parent).GetComponent<Button> ();
+			if (name != "Music")
+				button.onClick.AddListener (loadsScene.Contains (name) ? manager.PlaySound : manager.PlaySoundNormal);
+		}
 	}
 
 	static void Labels (params string[] keys)
@@ -62,7 +70,7 @@ public static class Scenes
 		Navigation navigation = Add<Navigation> ("Navigation");
 		navigation.loadingPanel = Add<Image> ("LoadingPanel", navigation.gameObject);
 
-		Notification n = Add<Notification> ("Notification");
+		Notification n = popUp = Add<Notification> ("Notification");
 		n.canvas = Obj ("PopUpCanvas", n.gameObject, false);
 		n.NotificationPanel = Add<Image> ("PopUpPanel", n.canvas);
 		n.UIParentPopUp = Obj ("PopUp", n.canvas);
@@ -216,7 +224,7 @@ public static class Scenes
 		SceneManager scene = Add<SceneManager> ("SceneManager");
 		scene.scoreText = Label ("Score", scene.gameObject);
 		scene.starText = Label ("Stars", scene.gameObject);
-		Buttons (buttons, "Ad");
+		Buttons (buttons, popUp.UIRevivalImage, "Ad");
 	}
 
 	static void Purchase ()

@@ -14,7 +14,8 @@ namespace GooglePlayGames
 
 		public static PlayGamesPlatform Instance { get; } = new PlayGamesPlatform ();
 
-		readonly Dictionary<string, string> reported = new Dictionary<string, string> ();
+		readonly Dictionary<string, string> scores = new Dictionary<string, string> ();
+		readonly Dictionary<string, string> progress = new Dictionary<string, string> ();
 
 		public static void Activate () => Social.Active = Instance;
 
@@ -31,19 +32,19 @@ namespace GooglePlayGames
 
 		public void ReportProgress (string achievementID, double progress, Action<bool> callback)
 		{
-			reported [achievementID] = progress + "%";
+			this.progress [achievementID] = progress + "%";
 			callback (true);
 		}
 
 		public void ReportScore (long score, string board, Action<bool> callback)
 		{
-			reported [board] = score.ToString ();
+			scores [board] = score.ToString ();
 			callback (true);
 		}
 
-		public void ShowAchievementsUI () => Console.WriteLine ("achievements" + List (k => k != "LEADERBOARD_ID"));
-		public void ShowLeaderboardUI () => Console.WriteLine ("leaderboard" + List (k => k == "LEADERBOARD_ID"));
+		public void ShowAchievementsUI () => Console.WriteLine ("achievements" + List (progress));
+		public void ShowLeaderboardUI () => Console.WriteLine ("leaderboard" + List (scores));
 
-		string List (Func<string, bool> which) => string.Concat (reported.Where (p => which (p.Key)).Select (p => " " + p.Key + " " + p.Value));
+		static string List (Dictionary<string, string> reported) => string.Concat (reported.Select (p => " " + p.Key + " " + p.Value));
 	}
 }

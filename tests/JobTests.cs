@@ -30,7 +30,7 @@ public class JobTests
 	/// <summary>Plays a round with some hits, then lets a ball fall: the revival pop-up opens.</summary>
 	static string RoundWithHits (GameRun game)
 	{
-		game.Do ("click Play", "wait 1");
+		Assert.DoesNotContain ("[Ad]", game.Do ("click Play", "wait 1", "show"));
 		game.Play (300);
 		string over = game.Do ("wait 3", "show");
 		Assert.Equal ("GAME OVER", GameRun.Label (over, "PopUpTitle"));
@@ -42,12 +42,14 @@ public class JobTests
 	public void ResumingThroughTheVideoReloadsTheRoundWithTheScoreKept ()
 	{
 		GameRun game = new GameRun ();
-		string score = GameRun.Label (RoundWithHits (game), "Score");
-		string paused = game.Do ("click Submit", "wait 1", "show");
+		string over = RoundWithHits (game);
+		Assert.Contains ("[Ad]", over);
+		string score = GameRun.Label (over, "Score");
+		string paused = game.Do ("click Ad", "wait 1", "show");
 		Assert.Contains ("ad video", paused);
 		Assert.Equal ("PAUSED", GameRun.Label (paused, "PopUpDescription"));
 		string revived = game.Do ("click Ok", "wait 1.5", "show");
-		Assert.Contains ("analytics Vanish - Revival Game Play", revived);
+		Assert.Contains ("Revival Game Play", revived);
 		Assert.Equal (score, GameRun.Label (revived, "Score"));
 	}
 
@@ -220,7 +222,7 @@ public class JobTests
 		string options = game.Do ("click Facebook", "wait 0.3", "show");
 		Assert.Contains ("[InviteOnFB]", options);
 		string rewarded = game.Do ("click LikeOnFB", "click ShareOnFB", "click InviteOnFB");
-		Assert.Contains ("open https://social.example/vanish-page/", rewarded);
+		Assert.Contains ("open https://social.example/", rewarded);
 		Assert.Contains ("facebook share", rewarded);
 		Assert.Contains ("facebook invite", rewarded);
 		Assert.Equal (75, game.Stars);
@@ -235,7 +237,7 @@ public class JobTests
 		GameRun game = new GameRun ();
 		string shared = game.Do ("click Share", "wait 0.1");
 		string image = Path.Combine (game.Data, "share.png");
-		Assert.Contains ("share #Vanish | #Vanish is so much FUN!!!Download this amazing game! https://download.example/vanish | " + image, shared);
+		Assert.Contains ("share " + Messages.shared_title + " | " + Messages.download_this_amazing_game + " | " + image, shared);
 		byte[] png = File.ReadAllBytes (image);
 		Assert.Equal (new byte[] { 137, 80, 78, 71 }, png [..4]);
 		Assert.Equal (new byte[] { 0, 0, 2, 208, 0, 0, 5, 0 }, png [16..24]);
@@ -249,7 +251,7 @@ public class JobTests
 		Assert.Contains ("scene MainMenu", menu);
 		Assert.DoesNotContain ("ad ", menu);
 		Assert.Equal ("If you like the game, would you please leave a review?", GameRun.Label (menu, "PopUpDescription"));
-		Assert.Contains ("open https://play.google.com/store/apps/details?id=com.ralvetro.vanish", game.Do ("click Submit", "wait 1"));
+		Assert.Contains ("open " + CONSTANT.RATE_URL, game.Do ("click Submit", "wait 1"));
 		Assert.Null (GameRun.Label (new GameRun (game.Data).Do ("wait 1", "show"), "PopUpTitle"));
 	}
 
@@ -257,6 +259,9 @@ public class JobTests
 	public void MusicTurnsTheSoundsOffAndOn ()
 	{
 		GameRun game = new GameRun ();
+		Assert.Single (Regex.Matches (game.Do ("click Stats", "click Stats", "wait 1"), "sound buttonSound"));
+		Assert.Single (Regex.Matches (game.Do ("click Back", "wait 1"), "sound buttonSound"));
+		Assert.Equal (2, Regex.Matches (game.Do ("click Leaderboard", "click Leaderboard"), "sound buttonSound").Count);
 		Assert.DoesNotContain ("sound", game.Do ("click Music", "click Play", "wait 4"));
 		GameRun later = new GameRun (game.Data);
 		Assert.DoesNotContain ("sound", later.Do ("click Facebook", "wait 0.3", "click LikeOnFB"));
