@@ -15,7 +15,7 @@ namespace GooglePlayGames
 		public static PlayGamesPlatform Instance { get; } = new PlayGamesPlatform ();
 
 		readonly Dictionary<string, string> scores = new Dictionary<string, string> ();
-		readonly Dictionary<string, string> progress = new Dictionary<string, string> ();
+		readonly Dictionary<string, string> achievements = new Dictionary<string, string> ();
 
 		public static void Activate () => Social.Active = Instance;
 
@@ -32,7 +32,7 @@ namespace GooglePlayGames
 
 		public void ReportProgress (string achievementID, double progress, Action<bool> callback)
 		{
-			this.progress [achievementID] = progress + "%";
+			achievements [achievementID] = progress + "%";
 			callback (true);
 		}
 
@@ -42,7 +42,7 @@ namespace GooglePlayGames
 			callback (true);
 		}
 
-		public void ShowAchievementsUI () => Console.WriteLine ("achievements" + List (progress));
+		public void ShowAchievementsUI () => Console.WriteLine ("achievements" + List (achievements));
 		public void ShowLeaderboardUI () => Console.WriteLine ("leaderboard" + List (scores));
 
 		static string List (Dictionary<string, string> reported) => string.Concat (reported.Select (p => " " + p.Key + " " + p.Value));
