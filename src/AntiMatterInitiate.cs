@@ -38,7 +38,7 @@ public class AntiMatterInitiate : MonoBehaviour
         
         // Checked after spawning, so the call past 10.6 s still spawns once before the cancel.
         if (Time.timeSinceLevelLoad > ConditionManager.antiMatterStopInvoke) {
-            CancelInvoke ();
+            CancelInvoke ("CreateAntiMatter");
         }
     }
 	
@@ -49,10 +49,9 @@ public class AntiMatterInitiate : MonoBehaviour
         
         SpawnManager.creatingAntiMatter = true;
         
-        // CancelInvoke stops every invoke on this component, so if the regular schedule has
-        // already started by the time the replay finishes, it is stopped as well.
+        // Only the replay is cancelled: the regular schedule goes on.
         if (numberOfAntiMatter >= lastAntiMatterNumber) {
-            CancelInvoke ();
+            CancelInvoke ("CreateAntiMatterRevived");
         }
     }
 

@@ -84,7 +84,7 @@ public class AntiMatterManager : MonoBehaviour {
 			nextPos.x += -2f;
 		}
 		if (nextPos.x < -width) {
-			velocityX = -velocityX-5f;
+			velocityX = -velocityX+5f;
 			nextPos.x += 2f;
 		}
 		
@@ -142,9 +142,7 @@ public class AntiMatterManager : MonoBehaviour {
 		float minAlpha = 0f;
 
 		while (t <= givenTime) {
-			// Steps by the fixed timestep once per frame, so the fade length follows the frame
-			// rate rather than real time.
-			t += Time.fixedDeltaTime; // seconds
+			t += Time.deltaTime; // seconds
 
 			float percentage = t / givenTime;
 

@@ -52,7 +52,7 @@ public class BlastManager : MonoBehaviour {
 		
 		
 		while(t <= givenTime){
-			t += Time.fixedDeltaTime;
+			t += Time.deltaTime;
 		
 			float percentage = t / givenTime;
 

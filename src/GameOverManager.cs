@@ -61,6 +61,8 @@ public class GameOverManager : MonoBehaviour {
 	
 	
 	void CameraAnim() {
+		// The manager outlives its scene: the camera and its colours are read again for each game.
+		Start ();
 		// Three flashes out and back; at speed 10 each half lasts about 0.1 s.
 		StartCoroutine(CameraLerp(cameraDefaultColor, targetColor, 3, 10));
 	}

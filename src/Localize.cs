@@ -182,9 +182,7 @@ public class Localize : MonoBehaviour
 
 		public string GetTextWithVariableKey (string key)
 		{
-				// Gets the name of the captured parameter, not its value, so the looked-up key is
-				// always "key".
-				string keyName = GetMemberName<string> (() => key);
+				string keyName = key;
 				Debug.Log (keyName);
 				return currentLanguageKeyPair [keyName];
 		}
@@ -221,6 +219,6 @@ public class Localize : MonoBehaviour
 		private string GetPath ()
 		{
 
-				return (Application.persistentDataPath + currentLanguage + ".csv");
+				return (Application.persistentDataPath + "/" + currentLanguage + ".csv");
 		}
 }

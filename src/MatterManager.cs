@@ -87,7 +87,7 @@ public class MatterManager : MonoBehaviour {
 		float minAlpha = 0f;
 
 		while (t <= givenTime) {
-			t += Time.fixedDeltaTime; // seconds
+			t += Time.deltaTime; // seconds
 
             float percentage = t / givenTime;
 

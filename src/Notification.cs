@@ -329,6 +329,7 @@ public class Notification : MonoBehaviour
         StartCoroutine(Action.FadeTo(NotificationPanel, 0.9f, 0.2f));
         
         UIParentProgressBar.SetActive(true);
+        StartCoroutine(Action.FadeTo(UIProgressBarPanel, 1.2f, 0.2f));
         StartCoroutine(Action.ZoomTo(UIProgressBarLoading, PV.VECTOR_1_P3, 0.2f));        
         yield return PV.WAIT_FOR_P2;
         StartCoroutine(Action.ZoomTo(UIProgressBarLoading, PV.VECTOR_1, 0.2f));

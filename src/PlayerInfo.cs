@@ -17,14 +17,16 @@ public class PlayerInfo : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Clears every highlight first, then buys or selects, then highlights this card.
+	/// Buys or selects, then, once this card is owned, clears every highlight and highlights it.
 	/// </summary>
 	public void Select ()
 	{
 		AudioManager.Instance.PlayAudio (AudioType.buttonSound);
-		DeselectAll ();
 		Buy ();
-  		bg.sprite = selectedSprite;
+		if (IStore.IsPurchased (gameObject.name)) {
+			DeselectAll ();
+			bg.sprite = selectedSprite;
+		}
 	}
 
 	public void DeselectAll ()

@@ -37,9 +37,8 @@ public class StarManager : MonoBehaviour {
 
 	private void Update () {
 		sceneTime = Time.timeSinceLevelLoad;
-		// The check passes only while level time is up to 0.2 seconds before the planned show
-		// time, so a slow frame can skip that window.
-		if (starShowTime >= sceneTime && starShowTime <= (sceneTime + 0.2f) && starShow) {
+		// Passes from 0.2 seconds before the planned show time on, so a slow frame cannot skip it.
+		if (starShowTime <= (sceneTime + 0.2f) && starShow) {
 			starShow = false;
 			Vector2 pos = RandomPosition ();
 			// make the pos clamped so that it stays on screen
@@ -50,7 +49,7 @@ public class StarManager : MonoBehaviour {
 			animateStar = true;
 			starHide = true;	 
 		}
-		if (starHideTime >= sceneTime && starHideTime <= (sceneTime + 0.2f) && starHide) {
+		if (starHideTime <= (sceneTime + 0.2f) && starHide) {
 			animateStar = false;
 			starHide = false;
 			star.SetActive (false);

@@ -63,7 +63,7 @@ sealed class GameRun
 	/// <summary>Sets a stand-in's switch that only a test may set.</summary>
 	public void Set (string type, string field, object value)
 	{
-		FieldInfo f = context.LoadFromAssemblyName (new AssemblyName ("Stubs")).GetType (type).GetField (field);
+		FieldInfo f = Type ("Stubs", type).GetField (field);
 		f.SetValue (null, f.FieldType.IsEnum ? Enum.Parse (f.FieldType, (string)value) : value);
 	}
 
@@ -71,14 +71,27 @@ sealed class GameRun
 	public string Pref (string key) => JsonSerializer.Deserialize<Dictionary<string, string>> (File.ReadAllText (Path.Combine (Data, "PlayerPrefs.json")))
 		.TryGetValue (key, out string v) ? v.Substring (2) : "";
 
+	Type Type (string assembly, string name) => context.LoadFromAssemblyName (new AssemblyName (assembly)).GetType (name);
+
+	object Find (string name) => ((IEnumerable<object>)Type ("Stubs", "UnityEngine.Engine").GetProperty ("Objects").GetValue (null))
+		.First (o => (string)o.GetType ().GetProperty ("name").GetValue (o) == name);
+
 	/// <summary>Where an object is drawn now, along x.</summary>
-	public float X (string name)
+	public float X (string name) => ((dynamic)Find (name)).transform.position.x;
+
+	/// <summary>The sprite a shop card's background shows now.</summary>
+	public string Card (string name)
 	{
-		object g = ((IEnumerable<object>)context.LoadFromAssemblyName (new AssemblyName ("Stubs")).GetType ("UnityEngine.Engine").GetProperty ("Objects").GetValue (null))
-			.First (o => (string)o.GetType ().GetProperty ("name").GetValue (o) == name);
-		object transform = g.GetType ().GetField ("transform").GetValue (g);
-		object position = transform.GetType ().GetProperty ("position").GetValue (transform);
-		return (float)position.GetType ().GetField ("x").GetValue (position);
+		object card = Find (name);
+		dynamic info = card.GetType ().GetMethod ("GetComponent").MakeGenericMethod (Type ("Game", "PlayerInfo")).Invoke (card, null);
+		return info.bg.sprite?.name;
+	}
+
+	/// <summary>The colour the main camera clears to now: red, green, blue and alpha.</summary>
+	public float[] Background ()
+	{
+		dynamic c = ((dynamic)Type ("Stubs", "UnityEngine.Camera").GetProperty ("main").GetValue (null)).backgroundColor;
+		return new float[] { c.r, c.g, c.b, c.a };
 	}
 
 	public int Stars => int.Parse ("0" + Pref ("soomla.balance.vc"));

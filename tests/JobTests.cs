@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -51,6 +52,10 @@ public class JobTests
 		string revived = game.Do ("click Ok", "wait 1.5", "show");
 		Assert.Contains ("Revival Game Play", revived);
 		Assert.Equal (score, GameRun.Label (revived, "Score"));
+		float[] theme = game.Background ();
+		Assert.Equal ("GAME OVER", GameRun.Label (game.Do ("wait 4", "show"), "PopUpTitle"));
+		// The flash stops a sixth of the way short of the round's colour.
+		Assert.All (game.Background ().Zip (theme), c => Assert.Equal (c.Second, c.First, 0.05));
 	}
 
 	[Fact]
@@ -116,6 +121,8 @@ public class JobTests
 		Assert.Equal ("char1", game.Pref ("keyPlayer"));
 
 		Assert.DoesNotContain ("store", game.Do ("click char6", "wait 0.1"));
+		Assert.Equal ("Selected", game.Card ("char1"));
+		Assert.Equal ("Deselected", game.Card ("char6"));
 		Assert.NotEqual (0, game.X ("Items"));
 		Assert.Equal ("char1", game.Pref ("keyPlayer"));
 		Assert.Equal (50, game.Stars);

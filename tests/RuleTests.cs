@@ -58,6 +58,7 @@ public class RuleTests
 		Assert.Equal ("", localize.GetTextValue ("no_such_key"));
 		localize.ChangeLanguage ("English");
 		Assert.Equal (Messages.if_you_like_this_game, localize.GetTextValue ("if_you_like_this_game"));
+		Assert.Equal (Messages.stats, localize.GetTextWithVariableKey ("stats"));
 	}
 
 	[Fact]

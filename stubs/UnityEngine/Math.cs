@@ -84,7 +84,6 @@ namespace UnityEngine
 		internal static float levelStart;
 		public static float time { get; internal set; }
 		public static float deltaTime => 1f / 60f;
-		public static float fixedDeltaTime => 0.02f;
 		public static float timeSinceLevelLoad => time - levelStart;
 	}
 
