@@ -65,7 +65,7 @@ public class BonusCurrency : MonoBehaviour {
 	/// </summary>
 	public void ShowIncentiveIcons () {
 
-		int game		=	PlayerPrefs.GetInt ("gamePlayed");
+		int game		=	PlayerPrefs.GetInt (CONSTANT.KEY_GAME_PLAYED);
 		HideIncentiveIcons ();
 
 		if (CheckToShowDailyOffer ()) {
@@ -99,10 +99,10 @@ public class BonusCurrency : MonoBehaviour {
 			successButton.SetActive (false);
 			successParticle80.Stop ();
 			successParticle80.Play ();
-			IStore.Give ("vc", 25);
+			IStore.Give (IStoreIDS.VIRTUAL_CURRENCY, 25);
 		}
 		else {			
-			IStore.Give ("vc", 25);
+			IStore.Give (IStoreIDS.VIRTUAL_CURRENCY, 25);
 			successButton.SetActive (true);
 			successButton80.SetActive (false);
 			successParticle80.Stop ();
@@ -219,7 +219,7 @@ public class BonusCurrency : MonoBehaviour {
 	}
 
 	public static bool IsBonusFirstTime () {
-		int game	=	PlayerPrefs.GetInt ("gamePlayed");
+		int game	=	PlayerPrefs.GetInt (CONSTANT.KEY_GAME_PLAYED);
 		if ((PlayerPrefs.GetInt ("IsBonusFirstTime") == 0) && (game > 2)) {
 			return true;
 		}

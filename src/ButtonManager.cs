@@ -56,16 +56,16 @@ public class ButtonManager : MonoBehaviour
     public void FreeOffer ()
     {
         Manage.Instance.DoIncentiveBonus ();
-        BonusCurrency.SaveCurrentTime("DAILY_OFFER_TIME");
+        BonusCurrency.SaveCurrentTime(BonusCurrency.DAILY_OFFER_TIME);
     }
 
     public void InviteOnFB ()
     {
         // The reward is one-time per action and only granted when the invite reports success.
-        if (!BonusCurrency.IsAlreadyDone("FB_INVITED")) {
+        if (!BonusCurrency.IsAlreadyDone(BonusCurrency.FB_INVITED)) {
             SocialService.InviteOnFacebook(delegate (bool success) {
                 if (success) {
-                    BonusCurrency.Instance.SetStatus(true, "FB_INVITED");
+                    BonusCurrency.Instance.SetStatus(true, BonusCurrency.FB_INVITED);
                     BonusCurrency.Instance.ShowCelebration();
                     BonusCurrency.Instance.CheckFBStatus();
                 }
@@ -94,10 +94,10 @@ public class ButtonManager : MonoBehaviour
     /// </summary>
     public void LikeOnFB ()
     {
-        if (!BonusCurrency.IsAlreadyDone("FB_LIKED")) {
+        if (!BonusCurrency.IsAlreadyDone(BonusCurrency.FB_LIKED)) {
             Application.OpenURL("https://social.example/vanish-page/");
 
-            BonusCurrency.Instance.SetStatus(true, "FB_LIKED");
+            BonusCurrency.Instance.SetStatus(true, BonusCurrency.FB_LIKED);
             BonusCurrency.Instance.ShowCelebration();
             BonusCurrency.Instance.CheckFBStatus();
         }
@@ -193,9 +193,9 @@ public class ButtonManager : MonoBehaviour
     public void Rate ()
     {
         // Records that the rate page was opened.
-        PlayerPrefs.SetInt ("reviewKey", 1);
+        PlayerPrefs.SetInt (RateApp.REVIEW_KEY, 1);
         
-        Application.OpenURL ("https://play.google.com/store/apps/details?id=com.ralvetro.vanish");
+        Application.OpenURL (CONSTANT.RATE_URL);
     }
 
     public void Share ()
@@ -205,10 +205,10 @@ public class ButtonManager : MonoBehaviour
 
     public void ShareOnFB ()
     {
-        if (!BonusCurrency.IsAlreadyDone("FB_SHARED")) {
+        if (!BonusCurrency.IsAlreadyDone(BonusCurrency.FB_SHARED)) {
             SocialService.ShareOnFacebook(delegate (bool success) {
                 if (success) {
-                    BonusCurrency.Instance.SetStatus(true, "FB_SHARED");
+                    BonusCurrency.Instance.SetStatus(true, BonusCurrency.FB_SHARED);
                     BonusCurrency.Instance.ShowCelebration();
                     BonusCurrency.Instance.CheckFBStatus();
                 }
@@ -256,7 +256,7 @@ public class ButtonManager : MonoBehaviour
 	{
 		if(!PlayerPrefs.HasKey("Star"))
 		{
-			IStore.Give("vc", 2000);
+			IStore.Give(IStoreIDS.VIRTUAL_CURRENCY, 2000);
 			PlayerPrefs.SetInt("Star", 1);
 		}
 			

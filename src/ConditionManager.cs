@@ -23,7 +23,7 @@ public class ConditionManager : MonoBehaviour {
 	/// Stops after the fourth spawn: first at 0.1 s, then every 3.5 s, so the cutoff is 0.1 + 3 *
 	/// 3.5 = 10.6 s.
 	/// </summary>
-	public static float antiMatterStopInvoke = 0.1f + (3f * antiMatterTimeInterval);
+	public static float antiMatterStopInvoke = antiMatterFirstAppear + (3f * antiMatterTimeInterval);
 	
 	
 	public static float colorLerpTime = 0.1f;

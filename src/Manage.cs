@@ -45,8 +45,8 @@ public class Manage : MonoBehaviour {
 		GlobalData.isInGamePlay = false;
 		GlobalData.isGameOver = true;
 		
-		PlayerPrefs.SetInt ("isRevived", 0);
-		int game		=	PlayerPrefs.GetInt ("gamePlayed");
+		PlayerPrefs.SetInt (CONSTANT.KEY_REVIVE, 0);
+		int game		=	PlayerPrefs.GetInt (CONSTANT.KEY_GAME_PLAYED);
 		
 		// On the review milestone game the ad is skipped and the main menu is loaded.
 		if (game == RateApp.minGamePlayForReview) {
@@ -75,13 +75,13 @@ public class Manage : MonoBehaviour {
 		AnalyticsService.Report ("Vanish - Main Menu");
 		
 		RateApp.CheckForReviewApp ();
-		int game		=	PlayerPrefs.GetInt ("gamePlayed");
+		int game		=	PlayerPrefs.GetInt (CONSTANT.KEY_GAME_PLAYED);
 	
 
 		// Check for interstitial Ad
 		if ((GlobalData.isGameOver) && (!IStore.IsPurchased (".removead")) && game != RateApp.minGamePlayForReview) {
-			if (PlayerPrefs.GetInt ("showInterstitial") == 1) {
-				PlayerPrefs.SetInt ("showInterstitial",0);
+			if (PlayerPrefs.GetInt (CONSTANT.KEY_INERSTITIAL) == 1) {
+				PlayerPrefs.SetInt (CONSTANT.KEY_INERSTITIAL,0);
 				AdService.ShowInterstitialAd ();
 			}
 		}

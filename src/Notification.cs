@@ -232,7 +232,7 @@ public class Notification : MonoBehaviour
             else if (CURRENT_ACTION == TYPE.PAUSE)
             {
                 // Stored in PlayerPrefs so the revived state survives the scene load.
-                PlayerPrefs.SetInt("isRevived", 1);
+                PlayerPrefs.SetInt(CONSTANT.KEY_REVIVE, 1);
                 GlobalData.isGameOver = false;
                 GlobalData.isInGamePlay = true;
                 GameOverManager.gameOver = false;
@@ -282,7 +282,7 @@ public class Notification : MonoBehaviour
                 case TYPE.RATE:
                     ClosePopUp((bool isClosed) => {
                         // The store page opens only after the pop-up has finished closing.
-                        Application.OpenURL("https://play.google.com/store/apps/details?id=com.ralvetro.vanish");
+                        Application.OpenURL(CONSTANT.RATE_URL);
                         isClicked = false;
                         RateApp.isNeedToShow = false;
                     });

@@ -25,7 +25,7 @@ public class PurchasePage : MonoBehaviour
 		players.Clear ();
 		// Always grants char1 so a starting character is always owned; this assumes the store
 		// makes repeat grants harmless.
-		IStore.Give ("char1", 1);
+		IStore.Give (IStoreIDS.CHARACTER_1, 1);
 
 		for (int i = 0; i < PlayerPurchaseManager.Instance.purchasableItems.Length; i++) {
 			GameObject item = PlayerPurchaseManager.Instance.purchasableItems [i];
@@ -43,7 +43,7 @@ public class PurchasePage : MonoBehaviour
 				IStore.IsPurchased (go.name) ? true : false);
 
 			// Highlights the card saved under KEY_PLAYER.
-			if (go.name == PlayerPrefs.GetString ("keyPlayer"))
+			if (go.name == PlayerPrefs.GetString (PlayerPurchaseManager.KEY_PLAYER))
 				go.GetComponent<PlayerInfo> ().bg.sprite = go.GetComponent<PlayerInfo> ().selectedSprite;
 		}
 	}
@@ -51,7 +51,7 @@ public class PurchasePage : MonoBehaviour
 	void Update ()
 	{
 		// Refreshed every frame so purchases show at once.
-		UIStarBalance.text = IStore.GetBalance ("vc").ToString ();
+		UIStarBalance.text = IStore.GetBalance (IStoreIDS.VIRTUAL_CURRENCY).ToString ();
 	}
 
 	public static void SetPlayerStatus (PlayerInfo playerInfo, bool isPurchased)

@@ -15,7 +15,7 @@ public class RateApp : MonoBehaviour
     {        
         if (PlayerPrefs.GetInt(REVIEW_KEY) == 0)
         {
-            int gamePlayed = PlayerPrefs.GetInt("gamePlayed");
+            int gamePlayed = PlayerPrefs.GetInt(CONSTANT.KEY_GAME_PLAYED);
             
             // With the default of 20, the prompt appears at the first check after gamePlayed
             // reaches 20.

@@ -20,7 +20,7 @@ public class ScoreManager : MonoBehaviour
 			current = this;
         // On a revive the run resumes from the score and stars saved by SaveData, instead of
         // starting from zero.
-        if (PlayerPrefs.GetInt("isRevived") == 1)
+        if (PlayerPrefs.GetInt(CONSTANT.KEY_REVIVE) == 1)
         {
             score = GetLastScore();
             star = GetLastStar();
@@ -31,8 +31,8 @@ public class ScoreManager : MonoBehaviour
     {
         // Seeds the key so SaveData always compares against a stored value; an absent key also
         // reads as 0.
-        if (!PlayerPrefs.HasKey("HighScore"))
-            PlayerPrefs.SetInt("HighScore",0);
+        if (!PlayerPrefs.HasKey(CONSTANT.KEY_HS))
+            PlayerPrefs.SetInt(CONSTANT.KEY_HS,0);
     }
 
 	/// <summary>
@@ -53,7 +53,7 @@ public class ScoreManager : MonoBehaviour
 			star++;
 			// Each star is also added to the store balance "vc" that pays for characters, so the
 			// run total and the wallet grow together.
-			IStore.Give("vc", 1);
+			IStore.Give(IStoreIDS.VIRTUAL_CURRENCY, 1);
 			SceneManager.Instance.UpdateStar ();
         }
     }
@@ -61,39 +61,39 @@ public class ScoreManager : MonoBehaviour
 	public void SaveData ()
 	{
 		// Read before any write so the comparison uses the best score as it was before this run.
-		int h = PlayerPrefs.GetInt ("HighScore");
+		int h = PlayerPrefs.GetInt (CONSTANT.KEY_HS);
         SaveLastScore();
         SaveLastStar();
 
         if (score > h) {
-			PlayerPrefs.SetInt ("HighScore", score);
-			SocialService.SetScore (PlayerPrefs.GetInt ("HighScore"));
+			PlayerPrefs.SetInt (CONSTANT.KEY_HS, score);
+			SocialService.SetScore (PlayerPrefs.GetInt (CONSTANT.KEY_HS));
 			
 			
 			// The celebration is only flagged once at least one game has been counted, so the very
 			// first run raises no banner.
-			if (PlayerPrefs.GetInt ("gamePlayed") > 0)
+			if (PlayerPrefs.GetInt (CONSTANT.KEY_GAME_PLAYED) > 0)
 				PlayerPrefs.SetInt ("showCelebration", 1);
 		}
 	}
 
     public static void SaveLastScore ()
     {
-        PlayerPrefs.SetInt ("lastScore", score);
+        PlayerPrefs.SetInt (CONSTANT.KEY_LAST_SCORE, score);
     }
 
     public static int GetLastScore ()
     {
-        return PlayerPrefs.GetInt ("lastScore");
+        return PlayerPrefs.GetInt (CONSTANT.KEY_LAST_SCORE);
     }
 
     public static void SaveLastStar ()
     {
-        PlayerPrefs.SetInt ("lastStar", star);
+        PlayerPrefs.SetInt (CONSTANT.KEY_LAST_STAR, star);
     }
 
     public static int GetLastStar ()
     {
-        return PlayerPrefs.GetInt ("lastStar");
+        return PlayerPrefs.GetInt (CONSTANT.KEY_LAST_STAR);
     }
 }

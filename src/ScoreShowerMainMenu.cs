@@ -19,7 +19,7 @@ public class ScoreShowerMainMenu : MonoBehaviour
     /// </summary>
     void Start ()
     {
-        if (PlayerPrefs.GetInt ("gamePlayed")>0)
+        if (PlayerPrefs.GetInt (CONSTANT.KEY_GAME_PLAYED)>0)
             UIElementsSetActive (true);
         else
             UIElementsSetActive (false);
@@ -31,8 +31,8 @@ public class ScoreShowerMainMenu : MonoBehaviour
 
     void ShowScoreData ()
     {
-        UIGameOverScore.text = Localize.Instance.GetTextValue(Localize.GetMemberName(() => Messages.score)) + " " + PlayerPrefs.GetInt ("lastScore");
-        UIGameOverBestScore.text = Localize.Instance.GetTextValue(Localize.GetMemberName(() => Messages.best_score)) + " " + PlayerPrefs.GetInt ("HighScore");
+        UIGameOverScore.text = Localize.Instance.GetTextValue(Localize.GetMemberName(() => Messages.score)) + " " + PlayerPrefs.GetInt (CONSTANT.KEY_LAST_SCORE);
+        UIGameOverBestScore.text = Localize.Instance.GetTextValue(Localize.GetMemberName(() => Messages.best_score)) + " " + PlayerPrefs.GetInt (CONSTANT.KEY_HS);
     }
 
     void UIElementsSetActive (bool b)

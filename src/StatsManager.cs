@@ -28,8 +28,8 @@ public class StatsManager : MonoBehaviour
 		if (!PlayerPrefs.HasKey("firstTimePlay")) {
 			PlayerPrefs.SetInt("firstTimePlay", 0);
 
-			PlayerPrefs.SetInt("HighScore", 0);
-			PlayerPrefs.SetInt("gamePlayed", 0);
+			PlayerPrefs.SetInt(CONSTANT.KEY_HS, 0);
+			PlayerPrefs.SetInt(CONSTANT.KEY_GAME_PLAYED, 0);
 			PlayerPrefs.SetInt("totalScore", 0);
 			PlayerPrefs.SetInt("averageScore", 0);
 			PlayerPrefs.SetFloat("timeSpent", 0);
@@ -42,8 +42,8 @@ public class StatsManager : MonoBehaviour
 
 	public void ShowStats ()
 	{
-		UIBestScore.text = PlayerPrefs.GetInt ("HighScore").ToString ();
-		UIGamePlayed.text = PlayerPrefs.GetInt ("gamePlayed").ToString ();
+		UIBestScore.text = PlayerPrefs.GetInt (CONSTANT.KEY_HS).ToString ();
+		UIGamePlayed.text = PlayerPrefs.GetInt (CONSTANT.KEY_GAME_PLAYED).ToString ();
 		UITotalScore.text = PlayerPrefs.GetInt ("totalScore").ToString ();
 		UIAverageScore.text = PlayerPrefs.GetInt ("averageScore").ToString ();
 		// Time is stored as float seconds and shown truncated. Example: 125.7 gives 2M 5S.
@@ -62,12 +62,12 @@ public class StatsManager : MonoBehaviour
 	public void UpdateStats (int bestScore, int score, float gameTime)
 	{
 		
-		PlayerPrefs.SetInt ("HighScore", bestScore);
-		PlayerPrefs.SetInt ("gamePlayed", PlayerPrefs.GetInt ("gamePlayed") + 1);
+		PlayerPrefs.SetInt (CONSTANT.KEY_HS, bestScore);
+		PlayerPrefs.SetInt (CONSTANT.KEY_GAME_PLAYED, PlayerPrefs.GetInt (CONSTANT.KEY_GAME_PLAYED) + 1);
 		PlayerPrefs.SetInt ("totalScore", PlayerPrefs.GetInt ("totalScore") + score);
-		PlayerPrefs.SetInt ("averageScore", PlayerPrefs.GetInt ("totalScore") / PlayerPrefs.GetInt ("gamePlayed"));
+		PlayerPrefs.SetInt ("averageScore", PlayerPrefs.GetInt ("totalScore") / PlayerPrefs.GetInt (CONSTANT.KEY_GAME_PLAYED));
 		PlayerPrefs.SetFloat ("timeSpent", PlayerPrefs.GetFloat ("timeSpent") + gameTime);
-		PlayerPrefs.SetFloat ("lastGameTime", gameTime);
+		PlayerPrefs.SetFloat (CONSTANT.KEY_LAST_GAME_TIME, gameTime);
 	}
 
 }
