@@ -21,7 +21,7 @@ public class AdScheme : MonoBehaviour
 	/// </summary>
 	public void ShowFullScreenAdIfAppropriate ()
 	{
-		PlayerPrefs.SetInt (CONSTANT.KEY_INERSTITIAL, 1);
+		PlayerPrefs.SetInt (CONSTANT.KEY_INTERSTITIAL, 1);
 		if (AdService.IsVideoAvailable ())
 			Notification.Notify.OpenPopUp (Localize.Instance.GetTextValue (Localize.GetMemberName (() => Messages.game_over)), Localize.Instance.GetTextValue (Localize.GetMemberName (() => Messages.resume_game)), Notification.TYPE.REVIVAL);
 		else

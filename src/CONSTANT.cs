@@ -16,7 +16,7 @@ public class CONSTANT {
 	public const string TAG_MENU_UI = "UIMenu";
 	public const string KEY_FIRST_AD_SERVED = "FirstAdServed";
 	public const string KEY_REVIVE = "isRevived";
-	public const string KEY_INERSTITIAL = "showInterstitial";
+	public const string KEY_INTERSTITIAL = "showInterstitial";
 	public const string KEY_LAST_SCORE = "lastScore";
 	public const string KEY_LAST_STAR = "lastStar";
 	/// <summary>

@@ -121,12 +121,12 @@ public class JSONService : MonoBehaviour
 
         else
         {
-            WWW url = new WWW(APIUrl.MORE_GAMES_IMAGE_URL + imageName + ".png");
-            yield return url;
+            WWW www = new WWW(APIUrl.MORE_GAMES_IMAGE_URL + imageName + ".png");
+            yield return www;
             // On error, done is never called, so the batch never completes.
-            if (url.error == null)
+            if (www.error == null)
             {
-                byte[] bytes = url.texture.EncodeToPNG();
+                byte[] bytes = www.texture.EncodeToPNG();
                 imageByteList.Add(bytes);
                 imageNameList.Add(imageName);
                 done(true);
@@ -206,11 +206,11 @@ public class JSONService : MonoBehaviour
         if (!IsInsideDirectory(directory, filePath))
             throw new ArgumentException("Image name must refer to a file in the image folder.", "imageName");
 
-        byte[] bb = File.ReadAllBytes(filePath);
+        byte[] bytes = File.ReadAllBytes(filePath);
         // 1x1 placeholder; LoadImage resizes it to the decoded image.
-        Texture2D tt = new Texture2D(1, 1);
-        tt.LoadImage(bb);
-        return tt;
+        Texture2D texture = new Texture2D(1, 1);
+        texture.LoadImage(bytes);
+        return texture;
     }
 
     public static string GetPath()

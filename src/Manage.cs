@@ -9,7 +9,7 @@ public class Manage : MonoBehaviour {
 	/// <summary>
 	/// Any currency change rechecks which player characters can be shown.
 	/// </summary>
-	private void OnCurrencyBalanceChanged (VirtualCurrency vc, int amount, int am) {
+	private void OnCurrencyBalanceChanged (VirtualCurrency vc, int balance, int amountAdded) {
 
 		if (PlayerPurchaseManager.Instance != null) {
 			PlayerPurchaseManager.Instance.CheckToShowPlayer ();
@@ -80,8 +80,8 @@ public class Manage : MonoBehaviour {
 
 		// Check for interstitial Ad
 		if ((GlobalData.isGameOver) && (!IStore.IsPurchased (".removead")) && game != RateApp.minGamePlayForReview) {
-			if (PlayerPrefs.GetInt (CONSTANT.KEY_INERSTITIAL) == 1) {
-				PlayerPrefs.SetInt (CONSTANT.KEY_INERSTITIAL,0);
+			if (PlayerPrefs.GetInt (CONSTANT.KEY_INTERSTITIAL) == 1) {
+				PlayerPrefs.SetInt (CONSTANT.KEY_INTERSTITIAL,0);
 				AdService.ShowInterstitialAd ();
 			}
 		}

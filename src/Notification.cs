@@ -194,9 +194,8 @@ public class Notification : MonoBehaviour
                 UIPAUSEImage.SetActive(true);
                 UIFacebook.SetActive(false);
                 UIPAUSEImage.transform.localScale = PV.VECTOR_1;
-                // PAUSE skips the zoom coroutine and shows at full scale at once through
-                // ShowingPopUP, a different method from ShowingPopUp.
-                ShowingPopUP();
+                // PAUSE skips the zoom coroutine and shows at full scale at once.
+                ShowPopUpAtOnce();
                 break;
 
             case TYPE.FACEBOOK:
@@ -313,7 +312,7 @@ public class Notification : MonoBehaviour
         }
     }
     
-    void ShowingPopUP()
+    void ShowPopUpAtOnce()
 	{
         canvas.SetActive(true);
         NotificationPanel.color = Colors.Alpha(NotificationPanel.color, 220f);

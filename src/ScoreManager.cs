@@ -61,11 +61,11 @@ public class ScoreManager : MonoBehaviour
 	public void SaveData ()
 	{
 		// Read before any write so the comparison uses the best score as it was before this run.
-		int h = PlayerPrefs.GetInt (CONSTANT.KEY_HS);
+		int previousHighScore = PlayerPrefs.GetInt (CONSTANT.KEY_HS);
         SaveLastScore();
         SaveLastStar();
 
-        if (score > h) {
+        if (score > previousHighScore) {
 			PlayerPrefs.SetInt (CONSTANT.KEY_HS, score);
 			SocialService.SetScore (PlayerPrefs.GetInt (CONSTANT.KEY_HS));
 			

@@ -12,7 +12,7 @@ public class Shaker : MonoBehaviour {
 	public float time;
 	
 	
-	private bool isRunnning;
+	private bool isRunning;
 	
 	void Awake() {
 		if (Instance == null) {
@@ -24,7 +24,7 @@ public class Shaker : MonoBehaviour {
 	public void Shake() {
 		
 		// A call made while a shake is running is ignored.
-		if (!isRunnning) {
+		if (!isRunning) {
 			StartCoroutine (Shaking ());
 		}
 		
@@ -32,7 +32,7 @@ public class Shaker : MonoBehaviour {
 	
 	IEnumerator Shaking() {
 		
-		isRunnning = true;
+		isRunning = true;
 		
 		float t = 0f;
 		
@@ -55,7 +55,7 @@ public class Shaker : MonoBehaviour {
 		
 		objectToShake.transform.position = initPos;
 		
-		isRunnning = false;
+		isRunning = false;
 		
 	}
 }

@@ -47,9 +47,9 @@ public class StatsManager : MonoBehaviour
 		UITotalScore.text = PlayerPrefs.GetInt ("totalScore").ToString ();
 		UIAverageScore.text = PlayerPrefs.GetInt ("averageScore").ToString ();
 		// Time is stored as float seconds and shown truncated. Example: 125.7 gives 2M 5S.
-		int floatGameTime = (int)PlayerPrefs.GetFloat ("timeSpent");
-		int minutes = (int)floatGameTime / 60;
-		int seconds = floatGameTime % 60;
+		int timeSpent = (int)PlayerPrefs.GetFloat ("timeSpent");
+		int minutes = (int)timeSpent / 60;
+		int seconds = timeSpent % 60;
 		
 		UITimeSpent.text = minutes.ToString () + "M " + seconds.ToString () + "S";
 		
