@@ -208,8 +208,7 @@ public class BonusCurrency : MonoBehaviour {
 		string[] times = timeString.Split ('_');
 		// Expects the six underscore-separated fields written by SaveCurrentTime; another format
 		// throws here.
-		DateTime dateTime = new DateTime (int.Parse (times[0]), int.Parse (times [1]),int.Parse (times [2]),int.Parse (times [3]),int.Parse (times [4]),int.Parse (times [5]));
-		return dateTime;
+		return new DateTime (int.Parse (times[0]), int.Parse (times [1]),int.Parse (times [2]),int.Parse (times [3]),int.Parse (times [4]),int.Parse (times [5]));
 	}
 
 	public static void SaveCurrentTime (string key) {

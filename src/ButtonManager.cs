@@ -105,9 +105,7 @@ public class ButtonManager : MonoBehaviour
 
     public void Music ()
     {
-        AudioManager audioManager = AudioManager.Instance;
-        
-        audioManager.ToggleSound(delegate (bool isSoundOn) {
+        AudioManager.Instance.ToggleSound(delegate (bool isSoundOn) {
             if (isSoundOn)
                 PlaySound();
         });

@@ -60,7 +60,7 @@ public class JSONService : MonoBehaviour
             for (int i = 0; i < values.Count; i++)
             {
                 // Element 2 of each entry is the image name without an extension.
-                string image = (string)(values[i][2]);
+                string image = values[i][2];
                 StartCoroutine(DownloadImage(image, (bool done) => {
                     if (done)
                     {
@@ -88,7 +88,7 @@ public class JSONService : MonoBehaviour
                     var values = JSON.Parse(json)["moreGames"];
                     for (int i = 0; i < values.Count; i++)
                     {
-                        string image = (string)(values[i][2]);
+                        string image = values[i][2];
                         StartCoroutine(DownloadImage(image, (bool done) => {
                             if (done)
                             {
@@ -136,7 +136,7 @@ public class JSONService : MonoBehaviour
 
     public static string GetURL(JSONNode jsonNode)
     {
-        return (string)(jsonNode[3]);
+        return jsonNode[3];
     }
 
     /// <summary>

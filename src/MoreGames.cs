@@ -29,11 +29,11 @@ public class MoreGames : MonoBehaviour
         var values = JSON.Parse(jsonString)["moreGames"];
         for (int i = 0; i < values.Count; i++)
         {
-            string buildId = (string)values[i][1];
+            string buildId = values[i][1];
             if (buildId != BUILD_ID)
             {
                 string url = JSONService.GetURL(values[i]);
-                string imageName = (string)(values[i][2]);
+                string imageName = values[i][2];
                 CreateItem(url, imageName);                
             }
 
@@ -48,7 +48,7 @@ public class MoreGames : MonoBehaviour
 
     void CreateItem(string url, string imageName)
     {
-        GameObject cell = (GameObject)GameObject.Instantiate(this.cell);
+        GameObject cell = GameObject.Instantiate(this.cell);
         // Local position and scale are reset after parenting so the cell sits at the parent's
         // origin at unit scale.
         cell.transform.parent = parent.transform;

@@ -48,7 +48,7 @@ public class Navigation : MonoBehaviour
 	public void LoadLevel (LEVEL levelNo)
 	{
 		// Each enum value is used as a scene build index, so the order must match the build list.
-		StartCoroutine (Load (((int)levelNo)));
+		StartCoroutine (Load ((int)levelNo));
 	}
 
 	void Update ()

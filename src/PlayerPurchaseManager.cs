@@ -57,8 +57,7 @@ public class PlayerPurchaseManager : MonoBehaviour {
 
 	public string GetLastSelectedPlayer ()
 	{
-		string name = PlayerPrefs.GetString (KEY_PLAYER);
-		return name;
+		return PlayerPrefs.GetString (KEY_PLAYER);
 	}
 
 	public static void SelectPlayer (PlayerInfo playerInfo)

@@ -29,7 +29,7 @@ public class PurchasePage : MonoBehaviour
 
 		for (int i = 0; i < PlayerPurchaseManager.Instance.purchasableItems.Length; i++) {
 			GameObject item = PlayerPurchaseManager.Instance.purchasableItems [i];
-			GameObject go = (GameObject)Instantiate (item);
+			GameObject go = Instantiate (item);
 			// Drops Unity's "(Clone)" suffix, because the name is used as the store id and the
 			// selection key.
 			go.name = item.name;

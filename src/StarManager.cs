@@ -64,11 +64,11 @@ public class StarManager : MonoBehaviour {
 			// rate's sign.
 			if (nextScale.x > maxScale.x) {
 				rate = -rate;
-				star.transform.localScale = maxScale;;
+				star.transform.localScale = maxScale;
 			}
 			if (nextScale.x < minScale.x) {
 				rate = -rate;
-				star.transform.localScale = minScale;;
+				star.transform.localScale = minScale;
 			}
 		}
 	}
@@ -93,7 +93,6 @@ public class StarManager : MonoBehaviour {
 			} else break;
 		}
 		
-		Vector2 pos = new Vector2 (posX, posY);
-		return pos;
+		return new Vector2 (posX, posY);
 	}
 }

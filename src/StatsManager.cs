@@ -48,7 +48,7 @@ public class StatsManager : MonoBehaviour
 		UIAverageScore.text = PlayerPrefs.GetInt ("averageScore").ToString ();
 		// Time is stored as float seconds and shown truncated. Example: 125.7 gives 2M 5S.
 		int timeSpent = (int)PlayerPrefs.GetFloat ("timeSpent");
-		int minutes = (int)timeSpent / 60;
+		int minutes = timeSpent / 60;
 		int seconds = timeSpent % 60;
 		
 		UITimeSpent.text = minutes.ToString () + "M " + seconds.ToString () + "S";

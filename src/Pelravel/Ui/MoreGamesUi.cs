@@ -28,8 +28,8 @@ namespace Pelravel.Ui
 
 				// Each entry is an array with the bundle id at index 1 and the image name at index
 				// 2.
-				string bundleId = (string)json ["moreGames"] [n][1];
-				string imageName = (string)json ["moreGames"] [n][2];
+				string bundleId = json ["moreGames"] [n][1];
+				string imageName = json ["moreGames"] [n][2];
 				if (bundleId != GoogleAnalyticsV3.instance.bundleIdentifier) {
 					// Don't show the cross promotion for own game
 					string url = JSONService.GetURL (json ["moreGames"] [n]);
@@ -45,7 +45,7 @@ namespace Pelravel.Ui
 		private void CreateItem(string url, string imageName)
 		{
 
-			GameObject cell  = Instantiate(this.cell) as GameObject;
+			GameObject cell  = Instantiate(this.cell);
 			cell.transform.parent        = parent.transform;
 			cell.transform.localPosition = Vector3.zero;
 			cell.transform.localScale    = new Vector3(1, 1, 1);
