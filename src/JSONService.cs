@@ -110,8 +110,8 @@ public class JSONService : MonoBehaviour
         // Reads the same flag as UpdateJSON; it is still 0 for the whole first run.
         if (PlayerPrefs.GetInt("FirstTimeMoreGames") == 0)
         {
-            Texture2D t = (Texture2D)Resources.Load("_MoreGames/_ActiveDir/" + imageName);
-            byte[] bytes = t.EncodeToPNG();
+            Texture2D texture = (Texture2D)Resources.Load("_MoreGames/_ActiveDir/" + imageName);
+            byte[] bytes = texture.EncodeToPNG();
             imageByteList.Add(bytes);
             imageNameList.Add(imageName);
             done(true);

@@ -83,7 +83,7 @@ public class Notification : MonoBehaviour
         StartCoroutine(HidingProgressBar());
     }
     
-    public void OpenPopUp(string title, string description, TYPE T)
+    public void OpenPopUp(string title, string description, TYPE type)
     {
         // Set before the animation starts, so a close right after opening still plays the grow
         // step.
@@ -95,7 +95,7 @@ public class Notification : MonoBehaviour
         UIPopUpDescription.text = description;
         
         // Each case sets all six icons so the previous pop-up's icon never stays visible.
-        switch (T)
+        switch (type)
         {            
             case TYPE.SUCCESS:
                 buttons[0].SetActive(false);

@@ -5,9 +5,9 @@ public static class TransformExtension
 {
 	
 	/// <summary>
-	/// Logs the object's name; it does not search.
+	/// Logs the object's name.
 	/// </summary>
-	public static void FindName (this GameObject t)
+	public static void LogName (this GameObject t)
 	{
 		Debug.Log (t.name);
 	}

@@ -9,12 +9,12 @@ public class WaveManager : MonoBehaviour {
 	public float y;
 	
 	private Vector3 center;
-	private Vector3 v;
+	private Vector3 offset;
 	
 	void Start () {
 		center = gameObject.transform.localPosition;
 		// Set initial position of trail object.
-		v = gameObject.transform.localPosition + new Vector3(
+		offset = gameObject.transform.localPosition + new Vector3(
 			Random.Range(x, y),
 			0,
 			0
@@ -23,15 +23,15 @@ public class WaveManager : MonoBehaviour {
 	}
 	
 	void Update () {
-		v =
+		offset =
 			// Create quaternion of angle and axis.
 			Quaternion.AngleAxis(
 				degreesPerSecond * Time.deltaTime * rotationSpeed,
 				Vector3.forward
 			)
-			* v
+			* offset
 			;
 		
-		gameObject.transform.localPosition = center + v;
+		gameObject.transform.localPosition = center + offset;
 	}
 }
